@@ -31,7 +31,7 @@ namespace ActivationService
         /// Listens on the prefix, for example http://127.0.0.1:8080/, and answers on a
         /// background thread.
         /// </summary>
-        public static HttpListener Start(string prefix)
+        public static void Start(string prefix)
         {
             HttpListener listener = new HttpListener();
             listener.Prefixes.Add(prefix);
@@ -43,7 +43,6 @@ namespace ActivationService
                     Answer(listener.GetContext());
                 }
             }) { IsBackground = true }.Start();
-            return listener;
         }
 
         private static void Answer(HttpListenerContext context)
