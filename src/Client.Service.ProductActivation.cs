@@ -154,15 +154,9 @@ namespace Client.Service.ProductActivation
                                              string userLastName,
 											 string ipAddress)
         {
-
-
-            Service.ProductActivation.AppActivation activation;
-
-			// Only activation sends ipAddress. ValidateActivation has the same parameters without
-			// it.
-			activation = this.mService.ActivateProduct(licenseKey, productCode, productVersion, machineID, machineName, machineDomain, emailAddress, userFirstName, userLastName, ipAddress);
-                                                                   
-            return ConvertAppActivation(activation);
+            // Only activation sends ipAddress. ValidateActivation has the same parameters without
+            // it.
+            return ConvertAppActivation(mService.ActivateProduct(licenseKey, productCode, productVersion, machineID, machineName, machineDomain, emailAddress, userFirstName, userLastName, ipAddress));
         }
 
         public void ReleaseActivation(string licenseKey,
@@ -190,10 +184,7 @@ namespace Client.Service.ProductActivation
                                              string machineID,
                                              string machineDomain)
         {
-            Service.ProductActivation.SessionRequest request;
-            request = mService.RequestSession(licenseKey, productCode, productVersion, machineID, machineDomain);
-
-            return ConvertSessionRequest(request);
+            return ConvertSessionRequest(mService.RequestSession(licenseKey, productCode, productVersion, machineID, machineDomain));
         }
 
         public bool SessionPing(string licenseKey,
@@ -203,11 +194,7 @@ namespace Client.Service.ProductActivation
                                 string machineDomain,
                                 int sessionID)
         {
-
-            bool reply;
-            reply = mService.SessionPing(licenseKey, productCode, productVersion, machineID, machineDomain, sessionID);
-
-            return reply;
+            return mService.SessionPing(licenseKey, productCode, productVersion, machineID, machineDomain, sessionID);
         }
 
         public AppActivation ValidateActivation(string licenseKey,
@@ -220,19 +207,15 @@ namespace Client.Service.ProductActivation
                                                 string userFirstName,
                                                 string userLastName)
         {
-
-            Service.ProductActivation.AppActivation activation;
-            activation = mService.ValidateActivation(licenseKey, 
-                                                     productCode, 
-                                                     productVersion, 
-                                                     machineID, 
-                                                     machineName, 
-                                                     machineDomain, 
-                                                     emailAddress, 
-                                                     userFirstName, 
-                                                     userLastName);
-
-            return ConvertAppActivation(activation);
+            return ConvertAppActivation(mService.ValidateActivation(licenseKey, 
+                                                                    productCode, 
+                                                                    productVersion, 
+                                                                    machineID, 
+                                                                    machineName, 
+                                                                    machineDomain, 
+                                                                    emailAddress, 
+                                                                    userFirstName, 
+                                                                    userLastName));
         }
 
         public bool RegisterUser(string licenseKey,
@@ -252,35 +235,29 @@ namespace Client.Service.ProductActivation
                                  string company,
                                  string phoneNumber)
         {
-            bool reply;
-            reply = mService.RegisterUser(licenseKey,
-                                          productCode,
-                                          productVersion,
-                                          title,
-                                          firstName,
-                                          lastName,
-                                          middleInitial,
-                                          emailAddress,
-                                          address1,
-                                          address2,
-                                          city,
-                                          state,
-                                          zipCode,
-                                          country,
-                                          company,
-                                          phoneNumber);
-
-            return reply;
+            return mService.RegisterUser(licenseKey,
+                                         productCode,
+                                         productVersion,
+                                         title,
+                                         firstName,
+                                         lastName,
+                                         middleInitial,
+                                         emailAddress,
+                                         address1,
+                                         address2,
+                                         city,
+                                         state,
+                                         zipCode,
+                                         country,
+                                         company,
+                                         phoneNumber);
         }
 
         public PulseUserActivations GetAllowedUsersCount(string licenseKey,
                                                          string productCode,
                                                          int productVersion)
         {
-            Service.ProductActivation.PulseUserActivations users;
-            users = mService.GetAllowedUsersCount(licenseKey, productCode, productVersion);
-
-            return ConvertPulseUsers(users);
+            return ConvertPulseUsers(mService.GetAllowedUsersCount(licenseKey, productCode, productVersion));
         }
 
         /// <summary>
@@ -289,8 +266,7 @@ namespace Client.Service.ProductActivation
         /// </summary>
         public AppActivation IsFeedbackServiceKeyValid(string licenseKey)
         {
-            Service.ProductActivation.AppActivation value =  mService.IsFeedbackServiceKeyValid(licenseKey);
-            return ConvertAppActivation(value);
+            return ConvertAppActivation(mService.IsFeedbackServiceKeyValid(licenseKey));
         }
 
         #endregion
